@@ -1,0 +1,546 @@
+using System;
+using System.Collections;
+using System.Runtime.CompilerServices;
+using System.IO;
+using Boo.Lang;
+using UnityEngine;
+using Random = UnityEngine.Random;
+
+[Serializable]
+public class GameplayScript : MonoBehaviour
+{
+    [NonSerialized]
+    private static GameplayScript m_Instance;
+
+    public static GameplayScript Get()
+    {
+        // Cached lookup; after this instance is destroyed the cache is cleared and the next call
+        // searches the scene again.
+        if (m_Instance == null)
+        {
+            m_Instance = (GameplayScript) UnityEngine.Object.FindObjectOfType(typeof(GameplayScript));
+        }
+        return m_Instance;
+    }
+
+    public virtual void OnDestroy()
+    {
+        if (m_Instance == this)
+        {
+            m_Instance = null;
+        }
+    }
+
+    public virtual IEnumerator LoadMission(int no)
+    {
+        ((CameraFade) ((Component) Camera.main).GetComponent(typeof(CameraFade))).SetScreenOverlayColor(new Color(0f, 0f, 0f, 0f));
+        ((CameraFade) ((Component) Camera.main).GetComponent(typeof(CameraFade))).StartFade(new Color(0f, 0f, 0f, 1f), 2f);
+        // The scene switch waits for the 2 second fade to black to finish.
+        yield return (object) new WaitForSeconds(2f);
+        // Clearing the loaded car name makes the next scene load the mission car instead of
+        // treating the old one as present.
+        GameScript.carLoadedName = string.Empty;
+        GameScript.Get().mission = no;
+        GlobalData.was_TestDrive = false;
+        GlobalData.was_PathTest = false;
+        GlobalData.was_OBDTested = false;
+        GlobalData.TunedVal = 0;
+        // Progress is saved with the new mission number before the mission data and its map are
+        // loaded.
+        GlobalData.Get().SaveData();
+        GlobalData.Get().LoadMissionData(GameScript.Get().mission);
+        Loading.LoadScene(GlobalData.Get().missiondata.map);
+    }
+
+    public virtual IEnumerator NextMission()
+    {
+        if (GameScript.Get().mission == GlobalData.Get().GetLastMissionNumber())
+        {
+            ((CameraFade) ((Component) Camera.main).GetComponent(typeof(CameraFade))).SetScreenOverlayColor(new Color(0f, 0f, 0f, 0f));
+            ((CameraFade) ((Component) Camera.main).GetComponent(typeof(CameraFade))).StartFade(new Color(0f, 0f, 0f, 1f), 2f);
+            yield return (object) new WaitForSeconds(2f);
+            Debug.Log((object) "Last mission");
+            // -1 marks a player who has never unlocked endless mode; reaching the last mission
+            // sets it to 0 without resetting an existing count.
+            if (PlayerPrefs.GetInt("endLessCounter", -1) == -1)
+            {
+                PlayerPrefs.SetInt("endLessCounter", 0);
+                Debug.Log((object) "reg");
+            }
+            PlayerPrefs.Save();
+            Loading.LoadScene("menu");
+        }
+        else
+        {
+            ((CameraFade) ((Component) Camera.main).GetComponent(typeof(CameraFade))).SetScreenOverlayColor(new Color(0f, 0f, 0f, 0f));
+            ((CameraFade) ((Component) Camera.main).GetComponent(typeof(CameraFade))).StartFade(new Color(0f, 0f, 0f, 1f), 2f);
+            yield return (object) new WaitForSeconds(2f);
+            GameScript.carLoadedName = string.Empty;
+            // Endless mode keeps the same mission number; only the story mode advances and pays.
+            if (!GlobalData.endlessMode)
+            {
+                GameScript.Get().mission = GameScript.Get().mission + 1;
+            }
+            GlobalData.was_TestDrive = false;
+            GlobalData.was_PathTest = false;
+            GlobalData.was_OBDTested = false;
+            GlobalData.TunedVal = 0;
+            if (!GlobalData.endlessMode)
+            {
+                GlobalData.Get().LoadMissionData(GameScript.Get().mission);
+                // Payout is the mission pay plus 5% of it per bookLevel[1] step; with pay 1000 and
+                // bookLevel[1] 2 this adds 1000 + 0.1 * 1000 = 1100. The cast to int truncates the
+                // sum.
+                float moneyAdd = (float) GlobalData.Get().missiondata.pay + ((float) GameScript.Get().bookLevel[1] * 1f / 20f * (float) GlobalData.Get().missiondata.pay);
+                GlobalData.money = (int) (GlobalData.money + moneyAdd);
+                GlobalData.Get().SaveData();
+                // Written after the money credit so a restart of the next mission begins with this
+                // payout already included.
+                GlobalData.Get().SaveDataForRestart();
+                if (GameScript.Get().mission == GlobalData.Get().GetLastMissionNumber())
+                {
+                    if (PlayerPrefs.GetInt("endLessCounter", -1) == -1)
+                    {
+                        PlayerPrefs.SetInt("endLessCounter", 0);
+                    }
+                    PlayerPrefs.Save();
+                }
+                Loading.LoadScene(GlobalData.Get().missiondata.map);
+            }
+            else
+            {
+                // Endless goals and pay are cleared so the next garaz3 load sees no stored goals
+                // and generates a new job.
+                GlobalData.Get().data.em_pay = 0;
+                GlobalData.Get().data.em_goal_oil = false;
+                GlobalData.Get().data.em_goal_chiptune = 0;
+                // Counts finished endless jobs; from the unset value -1 the first increment gives
+                // 0.
+                PlayerPrefs.SetInt("endLessCounter", PlayerPrefs.GetInt("endLessCounter", -1) + 1);
+                GlobalData.Get().SaveData();
+                Loading.LoadScene("garaz3");
+            }
+        }
+    }
+
+    public virtual void Start()
+    {
+        this.StartCoroutine_Auto(this.Init());
+    }
+
+    public virtual IEnumerator Init()
+    {
+        // Init must not read save data before GameSettings has finished loading.
+        while (!GameSettings.settingsLoaded)
+        {
+            yield return null;
+        }
+        // Cleared here so the waits below block until the scene sets it again for this load.
+        GameScript.sceneInitiated = false;
+        // The restart flag is consumed once, so a later scene load reads the normal save instead
+        // of the restart snapshot.
+        if (GlobalData.restart)
+        {
+            GlobalData.Get().LoadDataForRestart();
+            GlobalData.restart = false;
+        }
+        else
+        {
+            GlobalData.Get().LoadData();
+        }
+        bool startingNewMission = default(bool);
+        if (!GlobalData.endlessMode)
+        {
+            // A saved game resumes only when a car name is stored and the mission number is at
+            // least 1; otherwise the mission starts fresh from its mission data.
+            if (GlobalData.Get().data.car != string.Empty && GlobalData.Get().data.mission >= 1)
+            {
+                startingNewMission = false;
+            }
+            else
+            {
+                startingNewMission = true;
+            }
+            if (!startingNewMission)
+            {
+                Debug.Log((object) "Loading from Save");
+                GlobalData.Get().LoadMissionData(GlobalData.Get().data.mission);
+                GlobalData.Get().StartCoroutine_Auto(GlobalData.Get().AssignLoadData(true));
+                GameScript.Get().MakeMissionOrderForm();
+            }
+            else
+            {
+                Debug.Log((object) "Loading as New Mission");
+                GlobalData.Get().LoadMissionData(GlobalData.Get().data.mission);
+                GlobalData.Get().StartCoroutine_Auto(GlobalData.Get().AssignLoadData(false));
+                GlobalData.Get().StartCoroutine_Auto(GlobalData.Get().AssignMissionData());
+                GameScript.Get().MakeMissionOrderForm();
+                GameScript.Get().StartCoroutine_Auto(GameScript.Get().ExamineRandomParts(GameScript.Get().bookLevel[2] * 1));
+                if (GlobalData.Get().data.mission > 0)
+                {
+                    GameScript.Get().StartCoroutine_Auto(GameScript.Get().SwitchOrderForm());
+                    if (GlobalData.Get().missiondata.pay > 0)
+                    {
+                        // Same formula as the payout in NextMission, so the popup shows the amount
+                        // that mission's arrival credits; pay 500 with bookLevel[1] 4 shows 500 +
+                        // 0.2 * 500 = 600.
+                        PopUpSystem.Get().StartCoroutine_Auto(PopUpSystem.Get().MoneyReceived((int) ((float) GlobalData.Get().missiondata.pay + ((float) GameScript.Get().bookLevel[1] * 1f / 20f * (float) GlobalData.Get().missiondata.pay))));
+                    }
+                }
+            }
+            if (GlobalData.Get().data.mission <= 1)
+            {
+                GameObject.Find("TutorialControl").SendMessage("RunTutorial");
+            }
+            GameScript.Get().RemakeBooks();
+            // Saving waits for both the scene setup flag and the car load, so the first save of a
+            // new mission captures the fully assigned car state.
+            while (!GameScript.sceneInitiated)
+            {
+                yield return null;
+            }
+            while (!GameScript.Get().CarLoaded())
+            {
+                yield return null;
+            }
+            if (startingNewMission)
+            {
+                GlobalData.Get().SaveData();
+            }
+        }
+        else
+        {
+            if (GlobalData.Get().data.car != string.Empty)
+            {
+                startingNewMission = false;
+            }
+            else
+            {
+                startingNewMission = true;
+            }
+            if (!startingNewMission)
+            {
+                Debug.Log((object) "Loading from Save");
+                GlobalData.Get().LoadMissionData(GlobalData.Get().data.mission);
+                GlobalData.Get().StartCoroutine_Auto(GlobalData.Get().AssignLoadData(true));
+                GameScript.Get().MakeMissionOrderFormForEndless();
+            }
+            else
+            {
+                Debug.Log((object) "Loading as New Mission");
+                // Random.Range with int bounds excludes the upper bound, so with this bound the
+                // last entry of carListForEndlessMode is never chosen; a list of 5 yields indices
+                // 0 to 3.
+                GlobalData.Get().data.car = (string) GlobalData.carListForEndlessMode[Random.Range(0, ((int) (GlobalData.carListForEndlessMode.Length) - 1))];
+                GameScript.Get().StartCoroutine_Auto(GameScript.Get().LoadCar(GlobalData.Get().data.car));
+                // The car must be fully loaded before SetRandomCondition and FindObjectsOfType,
+                // otherwise its parts would not yet exist to be conditioned or broken.
+                while (!GameScript.Get().CarLoaded())
+                {
+                    yield return null;
+                }
+                GameScript.Get().SetRandomCondition(Random.Range(0.65f, 1f));
+                GlobalData.Get().data.em_carGlobalCondition = GameScript.Get().CheckCarGlobalCondition();
+                Debug.Log((object) ("generated global con :" + GlobalData.Get().data.em_carGlobalCondition.ToString()));
+                ColorHSV randomColor = new ColorHSV(Random.Range(0f, 256f), Random.Range(0.2f, 0.8f), Random.Range(0.5f, 0.9f));
+                Color carColor = randomColor.ToColor();
+                GlobalData.carOilLevel = Random.Range(0.3f, 1f);
+                GlobalData.carOilCondition = Random.Range(0.3f, 1f);
+                GameScript.Get().StartCoroutine_Auto(GameScript.Get().SetCarColorCondition(carColor, GlobalData.Get().data.em_carGlobalCondition));
+                PartScript[] findAllParts = (PartScript[])GameObject.FindObjectsOfType(typeof(PartScript)) as PartScript[];
+                int partsToBreak = Random.Range(4, 15);
+                int breakedParts = 0;
+                int counterCost = 0;
+                // Loops until partsToBreak eligible parts are hit; indices are drawn with
+                // replacement, so the same part can be broken and priced more than once. If fewer
+                // than one eligible part exists, this never ends.
+                while (breakedParts < partsToBreak)
+                {
+                    int i = Random.Range(0, findAllParts.Length);
+                    // Parts on layer 17, parts not sold in the shop, permanently examined parts
+                    // and unselectable parts are skipped so only buyable, repairable parts become
+                    // goals.
+                    if (findAllParts[i].gameObject.layer != 17 && !findAllParts[i].notInShop && !findAllParts[i].permaExamined && !findAllParts[i].unSelectable)
+                    {
+                        findAllParts[i].SetCondition(Random.Range(0f, 0.25f));
+                        counterCost += findAllParts[i].price;
+                        Debug.Log((object) ("broke : " + ((UnityEngine.Object) findAllParts[i]).name));
+                        breakedParts++;
+                    }
+                }
+                // Endless pay is 1.5 times the summed price of the broken parts; three parts
+                // priced 100, 200 and 300 give 600 * 1.5 = 900.
+                GlobalData.Get().data.em_pay = (int) ((float) counterCost * 1.5f);
+                bool oilState = false;
+                // Roughly half of endless jobs add an oil change worth 100, and only those can
+                // also get a chiptune goal worth 1000, so chiptune jobs are about a quarter of all
+                // jobs.
+                if (Random.value <= 0.5f)
+                {
+                    oilState = true;
+                    GlobalData.Get().data.em_goal_oil = true;
+                    GlobalData.carOilCondition = Random.Range(0.1f, 0.3f);
+                    GlobalData.Get().data.em_pay = (int) (GlobalData.Get().data.em_pay + 100);
+                }
+                if (oilState && Random.value <= 0.5f)
+                {
+                    // Int Random.Range excludes 4, so x is 1, 2 or 3 and exactly one chiptune
+                    // target of 10, 20 or 40 is set.
+                    int x = Random.Range(1, 4);
+                    if (x == 1)
+                    {
+                        GlobalData.Get().data.em_goal_chiptune = 10;
+                    }
+                    if (x == 2)
+                    {
+                        GlobalData.Get().data.em_goal_chiptune = 20;
+                    }
+                    if (x == 3)
+                    {
+                        GlobalData.Get().data.em_goal_chiptune = 40;
+                    }
+                    GlobalData.Get().data.em_pay = (int) (GlobalData.Get().data.em_pay + 1000);
+                }
+                GlobalData.money += GlobalData.Get().data.em_pay;
+                GameScript.Get().AfterCarLoaded();
+                GameScript.Get().MakeMissionOrderFormForEndless();
+                GameScript.Get().StartCoroutine_Auto(GameScript.Get().ExamineRandomParts(GameScript.Get().bookLevel[2] * 1));
+                GameScript.Get().StartCoroutine_Auto(GameScript.Get().SwitchOrderForm());
+                // The popup adds the bookLevel[1] bonus on top of em_pay, but GlobalData.money was
+                // credited with em_pay alone, so with em_pay 2000 and bookLevel[1] 2 the popup
+                // shows 2200 while money rose by 2000.
+                PopUpSystem.Get().StartCoroutine_Auto(PopUpSystem.Get().MoneyReceived((int) ((float) GlobalData.Get().data.em_pay + ((float) GameScript.Get().bookLevel[1] * 1f / 20f * (float) GlobalData.Get().data.em_pay))));
+            }
+            GameScript.Get().RemakeBooks();
+            while (!GameScript.sceneInitiated)
+            {
+                yield return null;
+            }
+            while (!GameScript.Get().CarLoaded())
+            {
+                yield return null;
+            }
+            if (startingNewMission)
+            {
+                GlobalData.Get().SaveData();
+            }
+        }
+        ((CameraFade) ((Component) Camera.main).GetComponent(typeof(CameraFade))).StartFade(new Color(0f, 0f, 0f, 0f), 2f);
+        yield return (object) new WaitForSeconds(1f);
+    }
+
+    public virtual void GenerateMissionsRaport()
+    {
+        StreamWriter sw = File.CreateText(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) + "\\CMS1_Mission_Raport.txt");
+        sw.WriteLine("CMS 1 General Raport File");
+        StreamWriter SkinStreamFile = File.CreateText(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) + "\\CMS1_Car_Raport.txt");
+        SkinStreamFile.WriteLine("CMS 1 Car Raport File");
+        int i = 0;
+        foreach (int missionFile in GlobalData.missionOrdered)
+        {
+            // Entry 0 of missionOrdered is skipped, and missions are loaded by counter i rather
+            // than by the file number read from the list.
+            if (i > 0)
+            {
+                GlobalData.Get().LoadMissionData(i);
+                sw.WriteLine("*--------------MISSION----{1}-------- File : {0}---------------------------------*", (object) missionFile, (object) i);
+                sw.WriteLine("GARAGE : {0}", (object) GlobalData.Get().missiondata.map);
+                sw.WriteLine("CAR : {0}------CAR COLOR {1} --- CONDITION {2}", (object) GlobalData.Get().missiondata.car, (object) GlobalData.Get().missiondata.carColor, (object) GlobalData.Get().missiondata.carGlobalCondition);
+                SkinStreamFile.WriteLine("{4} m:{0} f:{1} c:{2} col:{3}", new object[]{(object) i, (object) missionFile, (object) GlobalData.Get().missiondata.car, (object) GlobalData.Get().missiondata.carColor, (object) GlobalData.Get().missiondata.map});
+                sw.WriteLine("OIL LEVEL : {0}---- OIL CONDITION {1} ", (object) GlobalData.Get().missiondata.carOilLevel, (object) GlobalData.Get().missiondata.carOilCondition);
+                sw.WriteLine(string.Empty);
+                sw.WriteLine("{0}", (object) Localization.instance.Get(GlobalData.Get().missiondata.desc));
+                sw.WriteLine("Goals :");
+                sw.WriteLine("-------");
+                int goalNo = 1;
+                foreach (MissionGoalContainer goal in GlobalData.Get().missiondata.Goals)
+                {
+                    sw.WriteLine("({0}) " + Localization.instance.Get(GlobalData.Get().missiondata.desc + "goal" + goalNo), (object) goalNo);
+                    foreach (int partIndex in goal.param)
+                    {
+                        // A mission with no listed parts prints only the goal name, since goal
+                        // params cannot index an empty Parts array.
+                        if (GlobalData.Get().missiondata.Parts.Length > 0)
+                        {
+                            sw.WriteLine("{0} -> {1} , Con: {2}, Miss: {3}", new object[]{goal.goal, GlobalData.Get().missiondata.Parts[partIndex].path, (object) GlobalData.Get().missiondata.Parts[partIndex].condition, (object) GlobalData.Get().missiondata.Parts[partIndex].missing});
+                        }
+                        else
+                        {
+                            sw.WriteLine("{0}", (object) goal.goal);
+                        }
+                    }
+                    sw.WriteLine(string.Empty);
+                    goalNo++;
+                }
+                sw.WriteLine(string.Empty);
+            }
+            i++;
+        }
+        sw.Close();
+        SkinStreamFile.Close();
+    }
+
+    public virtual IEnumerator GenerateMoneyRaport()
+    {
+        StreamWriter sw = File.CreateText(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) + "\\CMS1_Logic_Raport.txt");
+        sw.WriteLine("CMS 1 Logic Raport File");
+        int money = 0;
+        int counter = 0;
+        int[] missionFiles = GlobalData.missionOrdered;
+        for (int fileIndex = 0; fileIndex < missionFiles.Length; fileIndex++)
+        {
+            int missionFile = missionFiles[fileIndex];
+            // As in the mission report, entry 0 is skipped and the counter is used as the mission
+            // number.
+            if (counter > 0)
+            {
+                GlobalData.Get().LoadMissionData(counter);
+                GameScript.Get().StartCoroutine_Auto(GameScript.Get().LoadCar(GlobalData.Get().missiondata.car));
+                // Parts are looked up by scene path, so each mission's car has to be loaded before
+                // its goals are priced.
+                while (!GameScript.Get().CarLoaded())
+                {
+                    yield return null;
+                }
+                sw.WriteLine("*--------------MISSION----{1}-------- File : {0}---------------------------------*", (object) missionFile, (object) counter);
+                string engineRepairOn = " ";
+                string undercarrageRepairOn = " ";
+                string susRepairOn = " ";
+                string oilR = " ";
+                string chipR = " ";
+                int partCost = 0;
+                int partCounter = 0;
+                int counterReview = 1;
+                foreach (MissionGoalContainer goal in GlobalData.Get().missiondata.Goals)
+                {
+                    if (goal.goal == "Oil" || goal.goal == "Repair_Oil")
+                    {
+                        oilR = "X";
+                    }
+                    if (goal.goal.Contains("Chiptuning"))
+                    {
+                        chipR = "X";
+                    }
+                    if (goal.goal == "Repair" || goal.goal == "Repair_Oil")
+                    {
+                        foreach (int partIndex in goal.param)
+                        {
+                            if (GlobalData.Get().missiondata.Parts.Length > 0)
+                            {
+                                GameObject partObject = GameObject.Find(GlobalData.Get().missiondata.Parts[partIndex].path);
+                                PartScript part = partObject != null ? (PartScript) partObject.GetComponent(typeof(PartScript)) : null;
+                                if (part != null && part.partGroup == 5)
+                                {
+                                    engineRepairOn = "X";
+                                }
+                                if (part != null && part.partGroup == 6)
+                                {
+                                    undercarrageRepairOn = "X";
+                                }
+                                // Groups 5 and 6 mark engine and undercarriage; every group below
+                                // 5 is reported as suspension.
+                                if (part != null && part.partGroup < 5)
+                                {
+                                    susRepairOn = "X";
+                                }
+                                if (part != null)
+                                {
+                                    partCost += part.price;
+                                }
+                                else
+                                {
+                                    sw.WriteLine("cannot find part : {0}", (object) GlobalData.Get().missiondata.Parts[partIndex].path);
+                                }
+                            }
+                        }
+                    }
+                    partCounter += goal.param.Length;
+                    counterReview++;
+                }
+                // GameBalance is the running total over all missions of pay minus the price of
+                // parts in Repair goals.
+                money += GlobalData.Get().missiondata.pay - partCost;
+                sw.WriteLine("Parts cost : {0} JobPayment : {1}, Balance : {2}, GameBalance {3}", new object[]{(object) partCost, (object) GlobalData.Get().missiondata.pay, (object) (GlobalData.Get().missiondata.pay - partCost), (object) money});
+                sw.WriteLine("Repairs on : Engine [{0}] Undercarrage [{1}] Suspension [{2}] Oil [{3}] Chiptune [{4}]", new object[]{engineRepairOn, undercarrageRepairOn, susRepairOn, oilR, chipR});
+                sw.WriteLine("PartsListed : {0}, PartsInGoals {1}", (object) GlobalData.Get().missiondata.Parts.Length, (object) partCounter);
+                sw.WriteLine(string.Empty);
+            }
+            counter++;
+            // Yields a frame per entry so each car load and its scene changes settle before the
+            // next mission.
+            yield return new WaitForEndOfFrame();
+        }
+        sw.Close();
+    }
+}
+
+[Serializable]
+[ExecuteInEditMode]
+public class GenerateShop : MonoBehaviour
+{
+    public bool generateNow;
+    public bool generateNow2;
+
+    public virtual void Update()
+    {
+        // Both toggles must be set, with generateNow first; generateNow2 alone is cleared, so a
+        // single accidental click does not rebuild the shop menus.
+        if (this.generateNow2 && !this.generateNow)
+        {
+            this.generateNow2 = false;
+        }
+        if (this.generateNow && this.generateNow2)
+        {
+            this.generateNow = false;
+            this.generateNow2 = false;
+            Inventory.Get().StartCoroutine_Auto(Inventory.Get().MakeShopMenu());
+            Inventory.Get().StartCoroutine_Auto(Inventory.Get().MakeShop3Menu());
+        }
+    }
+}
+
+[Serializable]
+public class GetInventoryItem : MonoBehaviour
+{
+    public int id;
+    public bool asTex;
+    public bool asText;
+
+    public virtual void Awake()
+    {
+        // Only the texture lookup acts here; asText has no effect in Awake.
+        if (this.asTex)
+        {
+            ((UITexture) ((Component) this).GetComponent(typeof(UITexture))).mainTexture = Inventory.Get().GetItemTex(this.id);
+        }
+    }
+}
+
+[Serializable]
+public class PartScriptContainer
+{
+    public int no;
+    public string name;
+    public int id;
+    public float condition;
+    public float showCondition;
+    public bool unmounted;
+    public bool mountMode;
+    public float unblockValue;
+}
+
+[Serializable]
+public class MissionPartContainer
+{
+    public string path;
+    public float condition;
+    public bool missing;
+}
+
+[Serializable]
+public class MissionGoalContainer
+{
+    public string goal;
+    public int[] param;
+    public string desc;
+}

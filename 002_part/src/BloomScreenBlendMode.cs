@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public enum BloomScreenBlendMode : int {
+	Screen = 0,
+	Add = 1,
+}

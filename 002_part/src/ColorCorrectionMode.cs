@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public enum ColorCorrectionMode : int {
+	Simple = 0,
+	Advanced = 1,
+}

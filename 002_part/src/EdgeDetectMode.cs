@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public enum EdgeDetectMode : int {
+	Thin = 0,
+	Thick = 1,
+}
