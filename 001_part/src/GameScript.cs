@@ -7,18 +7,34 @@ using UnityEngine;
 using Random = UnityEngine.Random;
 
 [Serializable]
-public class GameplayScript : MonoBehaviour
+public class GameScript : MonoBehaviour
 {
     [NonSerialized]
-    private static GameplayScript m_Instance;
+    private static GameScript m_Instance;
 
-    public static GameplayScript Get()
+    // Name of the car loaded in the scene; empty when none.
+    public static string carLoadedName = string.Empty;
+    public static bool sceneInitiated;
+    public int mission;
+    // [1] raises the pay, [2] is how many parts start examined.
+    public int[] bookLevel = new int[3];
+    public gameMode mode;
+    public GameObject car;
+    public GameObject orderForm;
+    public UILabel orderFormText;
+    public GameObject odbForm;
+    public PartScript mouseOverPart;
+    public PartScript focusedPart;
+    private bool doorOpen;
+    private bool hoodOpen;
+
+    public static GameScript Get()
     {
         // Cached lookup; after this instance is destroyed the cache is cleared and the next call
         // searches the scene again.
         if (m_Instance == null)
         {
-            m_Instance = (GameplayScript) UnityEngine.Object.FindObjectOfType(typeof(GameplayScript));
+            m_Instance = (GameScript) UnityEngine.Object.FindObjectOfType(typeof(GameScript));
         }
         return m_Instance;
     }
@@ -228,10 +244,9 @@ public class GameplayScript : MonoBehaviour
             else
             {
                 Debug.Log((object) "Loading as New Mission");
-                // Random.Range with int bounds excludes the upper bound, so with this bound the
-                // last entry of carListForEndlessMode is never chosen; a list of 5 yields indices
-                // 0 to 3.
-                GlobalData.Get().data.car = (string) GlobalData.carListForEndlessMode[Random.Range(0, ((int) (GlobalData.carListForEndlessMode.Length) - 1))];
+                // Random.Range with int bounds excludes the upper bound, so the length as bound
+                // lets every entry of carListForEndlessMode be chosen.
+                GlobalData.Get().data.car = (string) GlobalData.carListForEndlessMode[Random.Range(0, ((int) (GlobalData.carListForEndlessMode.Length)))];
                 GameScript.Get().StartCoroutine_Auto(GameScript.Get().LoadCar(GlobalData.Get().data.car));
                 // The car must be fully loaded before SetRandomCondition and FindObjectsOfType,
                 // otherwise its parts would not yet exist to be conditioned or broken.
@@ -471,6 +486,240 @@ public class GameplayScript : MonoBehaviour
             yield return new WaitForEndOfFrame();
         }
         sw.Close();
+    }
+
+    public virtual IEnumerator LoadCar(string name)
+    {
+        // Cleared before the first yield, so CarLoaded() is false at once.
+        GameScript.carLoadedName = string.Empty;
+        UnityEngine.Object.Destroy(GameScript.Get().car);
+        yield return null;
+        GameObject newCar = (GameObject) UnityEngine.Object.Instantiate(Resources.Load("Cars/" + name));
+        newCar.name = name;
+        GameScript.Get().car = newCar;
+        GameScript.carLoadedName = name;
+    }
+
+    public virtual bool CarLoaded()
+    {
+        return GameScript.Get().car != null && GameScript.carLoadedName != string.Empty;
+    }
+
+    public virtual void AfterCarLoaded()
+    {
+        GameScript.sceneInitiated = true;
+        maxCamera cam = (maxCamera) ((Component) Camera.main).GetComponent(typeof(maxCamera));
+        // -1 means SaveZoom has stored nothing yet.
+        if (cam != null && PlayerPrefs.GetFloat("zoom", -1f) != -1f)
+        {
+            cam.SetDistance(PlayerPrefs.GetFloat("zoom", -1f));
+        }
+    }
+
+    public virtual void SaveZoom()
+    {
+        PlayerPrefs.SetFloat("zoom", ((maxCamera) ((Component) Camera.main).GetComponent(typeof(maxCamera))).GetDistance());
+    }
+
+    public virtual void SetRandomCondition(float c)
+    {
+        foreach (PartScript part in GameScript.Get().car.GetComponentsInChildren(typeof(PartScript)))
+        {
+            part.SetCondition(Mathf.Clamp(c + Random.Range(-0.1f, 0.1f), 0f, 1f));
+        }
+    }
+
+    public virtual float CheckCarGlobalCondition()
+    {
+        Component[] parts = GameScript.Get().car.GetComponentsInChildren(typeof(PartScript));
+        float sum = 0f;
+        foreach (PartScript part in parts)
+        {
+            sum += part.condition;
+        }
+        return sum / parts.Length;
+    }
+
+    public virtual IEnumerator SetCarColorCondition(Color color, float condition)
+    {
+        while (!GameScript.Get().CarLoaded())
+        {
+            yield return null;
+        }
+        // A worn car fades towards gray.
+        foreach (Renderer r in GameScript.Get().car.GetComponentsInChildren(typeof(Renderer)))
+        {
+            r.material.color = Color.Lerp(Color.gray, color, condition);
+        }
+    }
+
+    public virtual IEnumerator ExamineRandomParts(int count)
+    {
+        while (!GameScript.Get().CarLoaded())
+        {
+            yield return null;
+        }
+        ArrayList notExamined = new ArrayList();
+        foreach (PartScript part in GameScript.Get().car.GetComponentsInChildren(typeof(PartScript)))
+        {
+            if (!part.examined)
+            {
+                notExamined.Add(part);
+            }
+        }
+        for (int i = 0; i < count && notExamined.Count > 0; i++)
+        {
+            int n = Random.Range(0, notExamined.Count);
+            ((PartScript) notExamined[n]).examined = true;
+            notExamined.RemoveAt(n);
+        }
+    }
+
+    public virtual void MakeMissionOrderForm()
+    {
+        string text = Localization.instance.Get(GlobalData.Get().missiondata.desc);
+        for (int goalNo = 1; goalNo <= GlobalData.Get().missiondata.Goals.Length; goalNo++)
+        {
+            text += "\n" + Localization.instance.Get(GlobalData.Get().missiondata.desc + "goal" + goalNo);
+        }
+        text += "\n" + Localization.instance.Get("GUI_Zaplata") + " " + GlobalData.Get().missiondata.pay;
+        GameScript.Get().orderFormText.text = text;
+    }
+
+    public virtual void MakeMissionOrderFormForEndless()
+    {
+        string text = Localization.instance.Get("EM_Desc");
+        // A resumed job is read from the save, since its car is still loading.
+        if (GameScript.Get().CarLoaded())
+        {
+            foreach (PartScript part in GameScript.Get().car.GetComponentsInChildren(typeof(PartScript)))
+            {
+                if (part.condition < 0.25f)
+                {
+                    text += "\n" + Localization.instance.Get("EM_Repair") + " " + part.name;
+                }
+            }
+        }
+        else
+        {
+            foreach (PartScriptContainer part in GlobalData.Get().data.Parts)
+            {
+                if (part.condition < 0.25f)
+                {
+                    text += "\n" + Localization.instance.Get("EM_Repair") + " " + part.name;
+                }
+            }
+        }
+        if (GlobalData.Get().data.em_goal_oil)
+        {
+            text += "\n" + Localization.instance.Get("EM_Oil");
+        }
+        if (GlobalData.Get().data.em_goal_chiptune > 0)
+        {
+            text += "\n" + Localization.instance.Get("EM_Chiptune") + " " + GlobalData.Get().data.em_goal_chiptune;
+        }
+        text += "\n" + Localization.instance.Get("GUI_Zaplata") + " " + GlobalData.Get().data.em_pay;
+        GameScript.Get().orderFormText.text = text;
+    }
+
+    public virtual IEnumerator SwitchOrderForm()
+    {
+        while (!GameScript.sceneInitiated)
+        {
+            yield return null;
+        }
+        NGUITools.SetActive(GameScript.Get().orderForm, !GameScript.Get().orderForm.active);
+    }
+
+    public virtual bool IsNormalCursorOn()
+    {
+        return GameScript.Get().orderForm.active;
+    }
+
+    public virtual bool isOdbFormUp()
+    {
+        return GameScript.Get().odbForm.active;
+    }
+
+    public virtual bool isPartMouseOver()
+    {
+        return GameScript.Get().mouseOverPart != null;
+    }
+
+    public virtual bool isFocusedMouseOver()
+    {
+        return GameScript.Get().focusedPart != null && GameScript.Get().mouseOverPart == GameScript.Get().focusedPart;
+    }
+
+    public virtual bool canFocusOnPart()
+    {
+        return GameScript.Get().mouseOverPart != null && !GameScript.Get().mouseOverPart.unSelectable;
+    }
+
+    public virtual bool isFocusedOnMount()
+    {
+        return (GameScript.Get().mode == gameMode.PartMount || GameScript.Get().mode == gameMode.PartUnMount) && GameScript.Get().isFocusedMouseOver();
+    }
+
+    public virtual void RemakeBooks()
+    {
+        GameScript.Get().bookLevel = GlobalData.Get().data.bookLevel;
+    }
+
+    public virtual IEnumerator SwitchDoor()
+    {
+        Transform door = GameScript.Get().car.transform.FindChild("door");
+        this.doorOpen = !this.doorOpen;
+        Quaternion from = door.localRotation;
+        Quaternion to = from * Quaternion.AngleAxis(this.doorOpen ? 60f : -60f, Vector3.up);
+        float t = 0f;
+        while (t < 1f)
+        {
+            t = Mathf.Clamp(t + Time.deltaTime, 0f, 1f);
+            door.localRotation = Quaternion.Lerp(from, to, t);
+            yield return null;
+        }
+    }
+
+    public virtual IEnumerator SwitchHood()
+    {
+        Transform hood = GameScript.Get().car.transform.FindChild("hood");
+        this.hoodOpen = !this.hoodOpen;
+        Quaternion from = hood.localRotation;
+        Quaternion to = from * Quaternion.AngleAxis(this.hoodOpen ? 60f : -60f, Vector3.right);
+        float t = 0f;
+        while (t < 1f)
+        {
+            t = Mathf.Clamp(t + Time.deltaTime, 0f, 1f);
+            hood.localRotation = Quaternion.Lerp(from, to, t);
+            yield return null;
+        }
+    }
+
+    public virtual void HideBody()
+    {
+        foreach (Renderer r in GameScript.Get().car.GetComponentsInChildren(typeof(Renderer)))
+        {
+            r.enabled = false;
+        }
+    }
+
+    public virtual void ShowBody()
+    {
+        foreach (Renderer r in GameScript.Get().car.GetComponentsInChildren(typeof(Renderer)))
+        {
+            r.enabled = true;
+        }
+    }
+
+    public virtual void RefreshCar()
+    {
+        GlobalData.Get().LoadData();
+        // Without a saved car the scene's own car stays.
+        if (GlobalData.Get().data.car != string.Empty)
+        {
+            GameScript.Get().StartCoroutine_Auto(GameScript.Get().LoadCar(GlobalData.Get().data.car));
+        }
     }
 }
 

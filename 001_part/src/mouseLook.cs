@@ -97,6 +97,16 @@ public class mouseLook : MonoBehaviour
 	}
 
 	/// <summary>
+	/// WrapperJS.On calls this before re-enabling the look.
+	/// </summary>
+	public void ResetRot()
+	{
+		rotationX = 0;
+		rotationY = 0;
+		transform.localRotation = Quaternion.identity;
+	}
+
+	/// <summary>
 	/// Freezing the rigidbody's rotation keeps physics from turning the object against the rotation
 	/// set in Update.
 	/// </summary>
