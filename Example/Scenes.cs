@@ -34,7 +34,7 @@ public static class Scenes
 
 	static Camera MainCamera(params Type[] more)
 	{
-		GameObject cam = Obj("Main Camera", null, typeof(Camera), typeof(CameraFade));
+		GameObject cam = Obj("MainCamera", null, typeof(Camera), typeof(CameraFade));
 		cam.tag = "MainCamera";
 		foreach (Type t in more) cam.AddComponent(t);
 		return Get<Camera>(cam);
