@@ -16,11 +16,6 @@ public class iTween
 	public static void AudioTo(GameObject target, Hashtable args)
 	{
 		AudioSource source = target.GetComponent<AudioSource>();
-		if (source == null)
-		{
-			Debug.LogError("iTween Error: AudioTo requires an AudioSource.");
-			return;
-		}
 		AudioTween tween = target.GetComponent<AudioTween>();
 		if (tween == null) tween = target.AddComponent<AudioTween>();
 		tween.source = source;

@@ -736,6 +736,7 @@ public class GenerateShop : MonoBehaviour
         // single accidental click does not rebuild the shop menus.
         if (this.generateNow2 && !this.generateNow)
         {
+            this.generateNow2 = false;
         }
         if (this.generateNow && this.generateNow2)
         {
