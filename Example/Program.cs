@@ -53,7 +53,7 @@ public static class Program
 				Input.PressKey(w[1]);
 				break;
 			case "axis":
-				Input.SetAxis(w[1], float.Parse(w[2], CultureInfo.InvariantCulture));
+				Input.SetAxis(string.Join(" ", w.Skip(1).Take(w.Length - 2)), float.Parse(w[w.Length - 1], CultureInfo.InvariantCulture));
 				break;
 			case "mouse":
 				Input.mousePosition = new Vector3(float.Parse(w[1], CultureInfo.InvariantCulture), float.Parse(w[2], CultureInfo.InvariantCulture), 0f);

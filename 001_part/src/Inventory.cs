@@ -38,7 +38,7 @@ public class Inventory : MonoBehaviour
 		foreach (Transform child in menu.GetComponentsInChildren(typeof(Transform)))
 		{
 			if (child != menu.transform)
-				;
+				Destroy(child.gameObject);
 		}
 		foreach (int id in items)
 		{
