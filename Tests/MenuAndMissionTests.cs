@@ -64,6 +64,9 @@ public class MenuAndMissionTests : Play
 		Assert.Equal("Bob", Menu.profileButtons[1].text);
 		Assert.Equal(Color.green, Menu.profileButtons[1].color);
 		Assert.Equal("Empty", Menu.profileButtons[0].text);
+		Do("send GameSettings SelProfile 2", "set NameWindow/Input UIInput text Cy", "send NameWindow/OkButton OnClick", "send GameSettings SelProfile 1");
+		Assert.Null(GameObject.Find("NameWindow"));
+		Assert.Equal(1, GameSettings.selectedProfile);
 		Assert.False(Menu.profileDeleteButtons[0].collider.enabled);
 		File.WriteAllText(dir + "/profile1.xml", "<savedata />");
 		Do("send GameSettings DelProfile 1");
