@@ -668,30 +668,26 @@ public class GameScript : MonoBehaviour
 
     public virtual IEnumerator SwitchDoor()
     {
-        Transform door = GameScript.Get().car.transform.FindChild("door");
         this.doorOpen = !this.doorOpen;
-        Quaternion from = door.localRotation;
-        Quaternion to = from * Quaternion.AngleAxis(this.doorOpen ? 60f : -60f, Vector3.up);
-        float t = 0f;
-        while (t < 1f)
-        {
-            t = Mathf.Clamp(t + Time.deltaTime, 0f, 1f);
-            door.localRotation = Quaternion.Lerp(from, to, t);
-            yield return null;
-        }
+        return this.Swing(GameScript.Get().car.transform.FindChild("door"), this.doorOpen ? 60f : -60f, Vector3.up);
     }
 
     public virtual IEnumerator SwitchHood()
     {
-        Transform hood = GameScript.Get().car.transform.FindChild("hood");
         this.hoodOpen = !this.hoodOpen;
-        Quaternion from = hood.localRotation;
-        Quaternion to = from * Quaternion.AngleAxis(this.hoodOpen ? 60f : -60f, Vector3.right);
+        return this.Swing(GameScript.Get().car.transform.FindChild("hood"), this.hoodOpen ? 60f : -60f, Vector3.right);
+    }
+
+    // Turns the part by the angle about its own axis over one second.
+    private IEnumerator Swing(Transform part, float angle, Vector3 axis)
+    {
+        Quaternion from = part.localRotation;
+        Quaternion to = from * Quaternion.AngleAxis(angle, axis);
         float t = 0f;
         while (t < 1f)
         {
             t = Mathf.Clamp(t + Time.deltaTime, 0f, 1f);
-            hood.localRotation = Quaternion.Lerp(from, to, t);
+            part.localRotation = Quaternion.Lerp(from, to, t);
             yield return null;
         }
     }
