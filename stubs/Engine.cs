@@ -109,10 +109,6 @@ namespace UnityEngine
 		public int layer;
 		public Transform transform;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name) : this(name, true)
 		{
 		}
