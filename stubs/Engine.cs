@@ -214,11 +214,6 @@ namespace UnityEngine
 			get { return GetComponent<Collider>(); }
 		}
 
-		public Renderer renderer
-		{
-			get { return GetComponent<Renderer>(); }
-		}
-
 		public void SendMessage(string methodName)
 		{
 			SendMessage(methodName, null);
