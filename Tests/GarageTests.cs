@@ -126,6 +126,13 @@ public class GarageTests : Play
 		Assert.Single(Directory.GetFiles(dir, "*.png"));
 		Assert.True(Debug.pauseRequested);
 
+		// A seat pitched up (350) keeps its limits around -10: looking down stops at 50, with no jump.
+		GameObject.Find("DriverSeat").transform.rotation = Quaternion.Euler(-10f, 0f, 0f);
+		Do("set InteriorCamera fixedCamera enabled false", "set InteriorCamera fixedCamera enabled true");
+		Input.SetAxis("Mouse Y", -10f);
+		Do("frames 60");
+		Assert.InRange(GameObject.Find("InteriorCamera").transform.eulerAngles.x, 47f, 53f);
+
 		// The interior camera's pitch limit is re-centred on the seat's pitch when enabled: 20 - 60.
 		GameObject.Find("DriverSeat").transform.rotation = Quaternion.Euler(20f, 0f, 0f);
 		Do("set InteriorCamera fixedCamera enabled false", "set InteriorCamera fixedCamera enabled true");

@@ -29,12 +29,14 @@ public class fixedCamera : MonoBehaviour
 	/// <summary>
 	/// Yaw and pitch are read from pos, and the limits are set relative to that starting angle,
 	/// then capped to ±360. Each enable re-centres them. Example: srX 90 with maxXdeg (-360,360)
-	/// gives (-270,360).
+	/// gives (-270,360). The pitch is taken as signed, so a pos pitched up to 350 counts as -10.
 	/// </summary>
 	public void OnEnable () 
 	{
 		srX = pos.rotation.eulerAngles.y;
 		srY = pos.rotation.eulerAngles.x;
+		if (srY > 180)
+			srY -= 360;
 		
 		xtargetRotation = srX;
 		ytargetRotation = srY;
