@@ -102,8 +102,14 @@ public class GlobalData : MonoBehaviour
 		if (File.Exists(path))
 		{
 			FileStream stream = new FileStream(path, FileMode.Open);
-			data = new XmlSerializer(typeof(SaveContainer)).Deserialize(stream) as SaveContainer;
-			stream.Close();
+			try
+			{
+				data = new XmlSerializer(typeof(SaveContainer)).Deserialize(stream) as SaveContainer;
+			}
+			finally
+			{
+				stream.Close();
+			}
 		}
 		money = data.money;
 		carOilLevel = data.carOilLevel;

@@ -34,9 +34,14 @@ public class MonsterContainer
 		var serializer = new XmlSerializer(typeof(MonsterContainer));
 		// FileMode.Open throws if the file does not exist.
 		var stream = new FileStream(path, FileMode.Open);
-		var container = serializer.Deserialize(stream) as MonsterContainer;
-		stream.Close();
-		return container;
+		try
+		{
+			return serializer.Deserialize(stream) as MonsterContainer;
+		}
+		finally
+		{
+			stream.Close();
+		}
 	}
 	
 	/// <summary>
