@@ -316,14 +316,13 @@ public class GameScript : MonoBehaviour
                     }
                     GlobalData.Get().data.em_pay = (int) (GlobalData.Get().data.em_pay + 1000);
                 }
-                GlobalData.money += GlobalData.Get().data.em_pay;
+                GlobalData.money += (int) ((float) GlobalData.Get().data.em_pay + ((float) GameScript.Get().bookLevel[1] * 1f / 20f * (float) GlobalData.Get().data.em_pay));
                 GameScript.Get().AfterCarLoaded();
                 GameScript.Get().MakeMissionOrderFormForEndless();
                 GameScript.Get().StartCoroutine_Auto(GameScript.Get().ExamineRandomParts(GameScript.Get().bookLevel[2] * 1));
                 GameScript.Get().StartCoroutine_Auto(GameScript.Get().SwitchOrderForm());
-                // The popup adds the bookLevel[1] bonus on top of em_pay, but GlobalData.money was
-                // credited with em_pay alone, so with em_pay 2000 and bookLevel[1] 2 the popup
-                // shows 2200 while money rose by 2000.
+                // As in the story payout, money and the popup get em_pay plus 5% of it per
+                // bookLevel[1] step; em_pay 2000 with bookLevel[1] 2 gives 2200.
                 PopUpSystem.Get().StartCoroutine_Auto(PopUpSystem.Get().MoneyReceived((int) ((float) GlobalData.Get().data.em_pay + ((float) GameScript.Get().bookLevel[1] * 1f / 20f * (float) GlobalData.Get().data.em_pay))));
             }
             GameScript.Get().RemakeBooks();
