@@ -69,6 +69,7 @@ public class MenuAndMissionTests : Play
 		Assert.Equal(1, GameSettings.selectedProfile);
 		Assert.False(Menu.profileDeleteButtons[0].collider.enabled);
 		File.WriteAllText(dir + "/profile1.xml", "<savedata />");
+		File.WriteAllText(dir + "/profile1_endless.xml", "<savedata />");
 		Do("send GameSettings DelProfile 1");
 		Assert.Equal("Delete this profile?", Get<UILabel>("AskPanel/AskWindow(Clone)/question").text);
 		Do("send AskPanel/AskWindow(Clone)/NoButton OnClick", "frames 1");
@@ -76,6 +77,7 @@ public class MenuAndMissionTests : Play
 		Assert.True(File.Exists(dir + "/profile1.xml"));
 		Do("send GameSettings DelProfile 1", "send AskPanel/AskWindow(Clone)/YesButton OnClick", "frames 1");
 		Assert.False(File.Exists(dir + "/profile1.xml"));
+		Assert.False(File.Exists(dir + "/profile1_endless.xml"));
 		Assert.Equal(-1, GameSettings.selectedProfile);
 		Assert.Equal("Empty", Menu.profileButtons[1].text);
 		Assert.Null(GameObject.Find("AskPanel/AskWindow(Clone)"));

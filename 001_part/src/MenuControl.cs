@@ -370,8 +370,9 @@ public class MenuControl : MonoBehaviour {
 		PlayerPrefs.SetString("profileName"+delProfTemp,string.Empty);
 		
 		// File.Delete does not throw when the file is absent, so a profile without a save can
-		// still be deleted.
+		// still be deleted. Its endless save goes too, so a new profile in the slot starts afresh.
 		System.IO.File.Delete(Application.persistentDataPath+"/profile"+delProfTemp+".xml");
+		System.IO.File.Delete(Application.persistentDataPath+"/profile"+delProfTemp+"_endless.xml");
 		NameProfiles();
 
 		
