@@ -430,11 +430,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int childCount
-		{
-			get { return children.Count; }
-		}
-
 		public Transform FindChild(string name)
 		{
 			return children.FirstOrDefault(c => c.gameObject.name == name && c);

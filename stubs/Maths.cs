@@ -374,18 +374,7 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static int currentSeed = System.Environment.TickCount;
-		static System.Random generator = new System.Random(currentSeed);
-
-		public static int seed
-		{
-			get { return currentSeed; }
-			set
-			{
-				currentSeed = value;
-				generator = new System.Random(value);
-			}
-		}
+		static System.Random generator = new System.Random();
 
 		// 0 to 1, both ends included.
 		public static float value
