@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
-using System.Runtime.CompilerServices;
 using System.IO;
-using Boo.Lang;
 using UnityEngine;
 using Random = UnityEngine.Random;
 
@@ -49,10 +47,10 @@ public class GameScript : MonoBehaviour
 
     public virtual IEnumerator LoadMission(int no)
     {
-        ((CameraFade) ((Component) Camera.main).GetComponent(typeof(CameraFade))).SetScreenOverlayColor(new Color(0f, 0f, 0f, 0f));
-        ((CameraFade) ((Component) Camera.main).GetComponent(typeof(CameraFade))).StartFade(new Color(0f, 0f, 0f, 1f), 2f);
+        Camera.main.GetComponent<CameraFade>().SetScreenOverlayColor(new Color(0f, 0f, 0f, 0f));
+        Camera.main.GetComponent<CameraFade>().StartFade(new Color(0f, 0f, 0f, 1f), 2f);
         // The scene switch waits for the 2 second fade to black to finish.
-        yield return (object) new WaitForSeconds(2f);
+        yield return new WaitForSeconds(2f);
         // Clearing the loaded car name makes the next scene load the mission car instead of
         // treating the old one as present.
         GameScript.carLoadedName = string.Empty;
@@ -72,25 +70,25 @@ public class GameScript : MonoBehaviour
     {
         if (GameScript.Get().mission == GlobalData.Get().GetLastMissionNumber())
         {
-            ((CameraFade) ((Component) Camera.main).GetComponent(typeof(CameraFade))).SetScreenOverlayColor(new Color(0f, 0f, 0f, 0f));
-            ((CameraFade) ((Component) Camera.main).GetComponent(typeof(CameraFade))).StartFade(new Color(0f, 0f, 0f, 1f), 2f);
-            yield return (object) new WaitForSeconds(2f);
-            Debug.Log((object) "Last mission");
+            Camera.main.GetComponent<CameraFade>().SetScreenOverlayColor(new Color(0f, 0f, 0f, 0f));
+            Camera.main.GetComponent<CameraFade>().StartFade(new Color(0f, 0f, 0f, 1f), 2f);
+            yield return new WaitForSeconds(2f);
+            Debug.Log("Last mission");
             // -1 marks a player who has never unlocked endless mode; reaching the last mission
             // sets it to 0 without resetting an existing count.
             if (PlayerPrefs.GetInt("endLessCounter", -1) == -1)
             {
                 PlayerPrefs.SetInt("endLessCounter", 0);
-                Debug.Log((object) "reg");
+                Debug.Log("reg");
             }
             PlayerPrefs.Save();
             Loading.LoadScene("menu");
         }
         else
         {
-            ((CameraFade) ((Component) Camera.main).GetComponent(typeof(CameraFade))).SetScreenOverlayColor(new Color(0f, 0f, 0f, 0f));
-            ((CameraFade) ((Component) Camera.main).GetComponent(typeof(CameraFade))).StartFade(new Color(0f, 0f, 0f, 1f), 2f);
-            yield return (object) new WaitForSeconds(2f);
+            Camera.main.GetComponent<CameraFade>().SetScreenOverlayColor(new Color(0f, 0f, 0f, 0f));
+            Camera.main.GetComponent<CameraFade>().StartFade(new Color(0f, 0f, 0f, 1f), 2f);
+            yield return new WaitForSeconds(2f);
             GameScript.carLoadedName = string.Empty;
             // Endless mode keeps the same mission number; only the story mode advances and pays.
             if (!GlobalData.endlessMode)
@@ -107,7 +105,7 @@ public class GameScript : MonoBehaviour
                 // Payout is the mission pay plus 5% of it per bookLevel[1] step; with pay 1000 and
                 // bookLevel[1] 2 this adds 1000 + 0.1 * 1000 = 1100. The cast to int truncates the
                 // sum.
-                float moneyAdd = (float) GlobalData.Get().missiondata.pay + ((float) GameScript.Get().bookLevel[1] * 1f / 20f * (float) GlobalData.Get().missiondata.pay);
+                float moneyAdd = GlobalData.Get().missiondata.pay + GameScript.Get().bookLevel[1] / 20f * GlobalData.Get().missiondata.pay;
                 GlobalData.money = (int) (GlobalData.money + moneyAdd);
                 GlobalData.Get().SaveData();
                 // Written after the money credit so a restart of the next mission begins with this
@@ -164,7 +162,7 @@ public class GameScript : MonoBehaviour
         {
             GlobalData.Get().LoadData();
         }
-        bool startingNewMission = default(bool);
+        bool startingNewMission;
         if (!GlobalData.endlessMode)
         {
             // A saved game resumes only when a car name is stored and the mission number is at
@@ -179,19 +177,19 @@ public class GameScript : MonoBehaviour
             }
             if (!startingNewMission)
             {
-                Debug.Log((object) "Loading from Save");
+                Debug.Log("Loading from Save");
                 GlobalData.Get().LoadMissionData(GlobalData.Get().data.mission);
                 GlobalData.Get().StartCoroutine_Auto(GlobalData.Get().AssignLoadData(true));
                 GameScript.Get().MakeMissionOrderForm();
             }
             else
             {
-                Debug.Log((object) "Loading as New Mission");
+                Debug.Log("Loading as New Mission");
                 GlobalData.Get().LoadMissionData(GlobalData.Get().data.mission);
                 GlobalData.Get().StartCoroutine_Auto(GlobalData.Get().AssignLoadData(false));
                 GlobalData.Get().StartCoroutine_Auto(GlobalData.Get().AssignMissionData());
                 GameScript.Get().MakeMissionOrderForm();
-                GameScript.Get().StartCoroutine_Auto(GameScript.Get().ExamineRandomParts(GameScript.Get().bookLevel[2] * 1));
+                GameScript.Get().StartCoroutine_Auto(GameScript.Get().ExamineRandomParts(GameScript.Get().bookLevel[2]));
                 if (GlobalData.Get().data.mission > 0)
                 {
                     GameScript.Get().StartCoroutine_Auto(GameScript.Get().SwitchOrderForm());
@@ -200,7 +198,7 @@ public class GameScript : MonoBehaviour
                         // Same formula as the payout in NextMission, so the popup shows the amount
                         // that mission's arrival credits; pay 500 with bookLevel[1] 4 shows 500 +
                         // 0.2 * 500 = 600.
-                        PopUpSystem.Get().StartCoroutine_Auto(PopUpSystem.Get().MoneyReceived((int) ((float) GlobalData.Get().missiondata.pay + ((float) GameScript.Get().bookLevel[1] * 1f / 20f * (float) GlobalData.Get().missiondata.pay))));
+                        PopUpSystem.Get().StartCoroutine_Auto(PopUpSystem.Get().MoneyReceived((int) (GlobalData.Get().missiondata.pay + GameScript.Get().bookLevel[1] / 20f * GlobalData.Get().missiondata.pay)));
                     }
                 }
             }
@@ -236,17 +234,17 @@ public class GameScript : MonoBehaviour
             }
             if (!startingNewMission)
             {
-                Debug.Log((object) "Loading from Save");
+                Debug.Log("Loading from Save");
                 GlobalData.Get().LoadMissionData(GlobalData.Get().data.mission);
                 GlobalData.Get().StartCoroutine_Auto(GlobalData.Get().AssignLoadData(true));
                 GameScript.Get().MakeMissionOrderFormForEndless();
             }
             else
             {
-                Debug.Log((object) "Loading as New Mission");
+                Debug.Log("Loading as New Mission");
                 // Random.Range with int bounds excludes the upper bound, so the length as bound
                 // lets every entry of carListForEndlessMode be chosen.
-                GlobalData.Get().data.car = (string) GlobalData.carListForEndlessMode[Random.Range(0, ((int) (GlobalData.carListForEndlessMode.Length)))];
+                GlobalData.Get().data.car = GlobalData.carListForEndlessMode[Random.Range(0, GlobalData.carListForEndlessMode.Length)];
                 GameScript.Get().StartCoroutine_Auto(GameScript.Get().LoadCar(GlobalData.Get().data.car));
                 // The car must be fully loaded before SetRandomCondition and FindObjectsOfType,
                 // otherwise its parts would not yet exist to be conditioned or broken.
@@ -256,13 +254,13 @@ public class GameScript : MonoBehaviour
                 }
                 GameScript.Get().SetRandomCondition(Random.Range(0.65f, 1f));
                 GlobalData.Get().data.em_carGlobalCondition = GameScript.Get().CheckCarGlobalCondition();
-                Debug.Log((object) ("generated global con :" + GlobalData.Get().data.em_carGlobalCondition.ToString()));
+                Debug.Log("generated global con :" + GlobalData.Get().data.em_carGlobalCondition.ToString());
                 ColorHSV randomColor = new ColorHSV(Random.Range(0f, 256f), Random.Range(0.2f, 0.8f), Random.Range(0.5f, 0.9f));
                 Color carColor = randomColor.ToColor();
                 GlobalData.carOilLevel = Random.Range(0.3f, 1f);
                 GlobalData.carOilCondition = Random.Range(0.3f, 1f);
                 GameScript.Get().StartCoroutine_Auto(GameScript.Get().SetCarColorCondition(carColor, GlobalData.Get().data.em_carGlobalCondition));
-                PartScript[] findAllParts = (PartScript[])GameObject.FindObjectsOfType(typeof(PartScript)) as PartScript[];
+                PartScript[] findAllParts = (PartScript[]) GameObject.FindObjectsOfType(typeof(PartScript));
                 int partsToBreak = Random.Range(4, 15);
                 int breakedParts = 0;
                 int counterCost = 0;
@@ -279,13 +277,13 @@ public class GameScript : MonoBehaviour
                     {
                         findAllParts[i].SetCondition(Random.Range(0f, 0.25f));
                         counterCost += findAllParts[i].price;
-                        Debug.Log((object) ("broke : " + ((UnityEngine.Object) findAllParts[i]).name));
+                        Debug.Log("broke : " + findAllParts[i].name);
                         breakedParts++;
                     }
                 }
                 // Endless pay is 1.5 times the summed price of the broken parts; three parts
                 // priced 100, 200 and 300 give 600 * 1.5 = 900.
-                GlobalData.Get().data.em_pay = (int) ((float) counterCost * 1.5f);
+                GlobalData.Get().data.em_pay = (int) (counterCost * 1.5f);
                 bool oilState = false;
                 // Roughly half of endless jobs add an oil change worth 100, and only those can
                 // also get a chiptune goal worth 1000, so chiptune jobs are about a quarter of all
@@ -295,7 +293,7 @@ public class GameScript : MonoBehaviour
                     oilState = true;
                     GlobalData.Get().data.em_goal_oil = true;
                     GlobalData.carOilCondition = Random.Range(0.1f, 0.3f);
-                    GlobalData.Get().data.em_pay = (int) (GlobalData.Get().data.em_pay + 100);
+                    GlobalData.Get().data.em_pay += 100;
                 }
                 if (oilState && Random.value <= 0.5f)
                 {
@@ -314,16 +312,16 @@ public class GameScript : MonoBehaviour
                     {
                         GlobalData.Get().data.em_goal_chiptune = 40;
                     }
-                    GlobalData.Get().data.em_pay = (int) (GlobalData.Get().data.em_pay + 1000);
+                    GlobalData.Get().data.em_pay += 1000;
                 }
-                GlobalData.money += (int) ((float) GlobalData.Get().data.em_pay + ((float) GameScript.Get().bookLevel[1] * 1f / 20f * (float) GlobalData.Get().data.em_pay));
+                GlobalData.money += (int) (GlobalData.Get().data.em_pay + GameScript.Get().bookLevel[1] / 20f * GlobalData.Get().data.em_pay);
                 GameScript.Get().AfterCarLoaded();
                 GameScript.Get().MakeMissionOrderFormForEndless();
-                GameScript.Get().StartCoroutine_Auto(GameScript.Get().ExamineRandomParts(GameScript.Get().bookLevel[2] * 1));
+                GameScript.Get().StartCoroutine_Auto(GameScript.Get().ExamineRandomParts(GameScript.Get().bookLevel[2]));
                 GameScript.Get().StartCoroutine_Auto(GameScript.Get().SwitchOrderForm());
                 // As in the story payout, money and the popup get em_pay plus 5% of it per
                 // bookLevel[1] step; em_pay 2000 with bookLevel[1] 2 gives 2200.
-                PopUpSystem.Get().StartCoroutine_Auto(PopUpSystem.Get().MoneyReceived((int) ((float) GlobalData.Get().data.em_pay + ((float) GameScript.Get().bookLevel[1] * 1f / 20f * (float) GlobalData.Get().data.em_pay))));
+                PopUpSystem.Get().StartCoroutine_Auto(PopUpSystem.Get().MoneyReceived((int) (GlobalData.Get().data.em_pay + GameScript.Get().bookLevel[1] / 20f * GlobalData.Get().data.em_pay)));
             }
             GameScript.Get().RemakeBooks();
             while (!GameScript.sceneInitiated)
@@ -339,8 +337,8 @@ public class GameScript : MonoBehaviour
                 GlobalData.Get().SaveData();
             }
         }
-        ((CameraFade) ((Component) Camera.main).GetComponent(typeof(CameraFade))).StartFade(new Color(0f, 0f, 0f, 0f), 2f);
-        yield return (object) new WaitForSeconds(1f);
+        Camera.main.GetComponent<CameraFade>().StartFade(new Color(0f, 0f, 0f, 0f), 2f);
+        yield return new WaitForSeconds(1f);
     }
 
     public virtual void GenerateMissionsRaport()
@@ -357,30 +355,30 @@ public class GameScript : MonoBehaviour
             if (i > 0)
             {
                 GlobalData.Get().LoadMissionData(i);
-                sw.WriteLine("*--------------MISSION----{1}-------- File : {0}---------------------------------*", (object) missionFile, (object) i);
-                sw.WriteLine("GARAGE : {0}", (object) GlobalData.Get().missiondata.map);
-                sw.WriteLine("CAR : {0}------CAR COLOR {1} --- CONDITION {2}", (object) GlobalData.Get().missiondata.car, (object) GlobalData.Get().missiondata.carColor, (object) GlobalData.Get().missiondata.carGlobalCondition);
-                SkinStreamFile.WriteLine("{4} m:{0} f:{1} c:{2} col:{3}", new object[]{(object) i, (object) missionFile, (object) GlobalData.Get().missiondata.car, (object) GlobalData.Get().missiondata.carColor, (object) GlobalData.Get().missiondata.map});
-                sw.WriteLine("OIL LEVEL : {0}---- OIL CONDITION {1} ", (object) GlobalData.Get().missiondata.carOilLevel, (object) GlobalData.Get().missiondata.carOilCondition);
+                sw.WriteLine("*--------------MISSION----{1}-------- File : {0}---------------------------------*", missionFile, i);
+                sw.WriteLine("GARAGE : {0}", GlobalData.Get().missiondata.map);
+                sw.WriteLine("CAR : {0}------CAR COLOR {1} --- CONDITION {2}", GlobalData.Get().missiondata.car, GlobalData.Get().missiondata.carColor, GlobalData.Get().missiondata.carGlobalCondition);
+                SkinStreamFile.WriteLine("{4} m:{0} f:{1} c:{2} col:{3}", i, missionFile, GlobalData.Get().missiondata.car, GlobalData.Get().missiondata.carColor, GlobalData.Get().missiondata.map);
+                sw.WriteLine("OIL LEVEL : {0}---- OIL CONDITION {1} ", GlobalData.Get().missiondata.carOilLevel, GlobalData.Get().missiondata.carOilCondition);
                 sw.WriteLine(string.Empty);
-                sw.WriteLine("{0}", (object) Localization.instance.Get(GlobalData.Get().missiondata.desc));
+                sw.WriteLine("{0}", Localization.instance.Get(GlobalData.Get().missiondata.desc));
                 sw.WriteLine("Goals :");
                 sw.WriteLine("-------");
                 int goalNo = 1;
                 foreach (MissionGoalContainer goal in GlobalData.Get().missiondata.Goals)
                 {
-                    sw.WriteLine("({0}) " + Localization.instance.Get(GlobalData.Get().missiondata.desc + "goal" + goalNo), (object) goalNo);
+                    sw.WriteLine("({0}) " + Localization.instance.Get(GlobalData.Get().missiondata.desc + "goal" + goalNo), goalNo);
                     foreach (int partIndex in goal.param)
                     {
                         // A mission with no listed parts prints only the goal name, since goal
                         // params cannot index an empty Parts array.
                         if (GlobalData.Get().missiondata.Parts.Length > 0)
                         {
-                            sw.WriteLine("{0} -> {1} , Con: {2}, Miss: {3}", new object[]{goal.goal, GlobalData.Get().missiondata.Parts[partIndex].path, (object) GlobalData.Get().missiondata.Parts[partIndex].condition, (object) GlobalData.Get().missiondata.Parts[partIndex].missing});
+                            sw.WriteLine("{0} -> {1} , Con: {2}, Miss: {3}", goal.goal, GlobalData.Get().missiondata.Parts[partIndex].path, GlobalData.Get().missiondata.Parts[partIndex].condition, GlobalData.Get().missiondata.Parts[partIndex].missing);
                         }
                         else
                         {
-                            sw.WriteLine("{0}", (object) goal.goal);
+                            sw.WriteLine("{0}", goal.goal);
                         }
                     }
                     sw.WriteLine(string.Empty);
@@ -400,10 +398,8 @@ public class GameScript : MonoBehaviour
         sw.WriteLine("CMS 1 Logic Raport File");
         int money = 0;
         int counter = 0;
-        int[] missionFiles = GlobalData.missionOrdered;
-        for (int fileIndex = 0; fileIndex < missionFiles.Length; fileIndex++)
+        foreach (int missionFile in GlobalData.missionOrdered)
         {
-            int missionFile = missionFiles[fileIndex];
             // As in the mission report, entry 0 is skipped and the counter is used as the mission
             // number.
             if (counter > 0)
@@ -416,7 +412,7 @@ public class GameScript : MonoBehaviour
                 {
                     yield return null;
                 }
-                sw.WriteLine("*--------------MISSION----{1}-------- File : {0}---------------------------------*", (object) missionFile, (object) counter);
+                sw.WriteLine("*--------------MISSION----{1}-------- File : {0}---------------------------------*", missionFile, counter);
                 string engineRepairOn = " ";
                 string undercarrageRepairOn = " ";
                 string susRepairOn = " ";
@@ -463,7 +459,7 @@ public class GameScript : MonoBehaviour
                                 }
                                 else
                                 {
-                                    sw.WriteLine("cannot find part : {0}", (object) GlobalData.Get().missiondata.Parts[partIndex].path);
+                                    sw.WriteLine("cannot find part : {0}", GlobalData.Get().missiondata.Parts[partIndex].path);
                                 }
                             }
                         }
@@ -474,9 +470,9 @@ public class GameScript : MonoBehaviour
                 // GameBalance is the running total over all missions of pay minus the price of
                 // parts in Repair goals.
                 money += GlobalData.Get().missiondata.pay - partCost;
-                sw.WriteLine("Parts cost : {0} JobPayment : {1}, Balance : {2}, GameBalance {3}", new object[]{(object) partCost, (object) GlobalData.Get().missiondata.pay, (object) (GlobalData.Get().missiondata.pay - partCost), (object) money});
-                sw.WriteLine("Repairs on : Engine [{0}] Undercarrage [{1}] Suspension [{2}] Oil [{3}] Chiptune [{4}]", new object[]{engineRepairOn, undercarrageRepairOn, susRepairOn, oilR, chipR});
-                sw.WriteLine("PartsListed : {0}, PartsInGoals {1}", (object) GlobalData.Get().missiondata.Parts.Length, (object) partCounter);
+                sw.WriteLine("Parts cost : {0} JobPayment : {1}, Balance : {2}, GameBalance {3}", partCost, GlobalData.Get().missiondata.pay, GlobalData.Get().missiondata.pay - partCost, money);
+                sw.WriteLine("Repairs on : Engine [{0}] Undercarrage [{1}] Suspension [{2}] Oil [{3}] Chiptune [{4}]", engineRepairOn, undercarrageRepairOn, susRepairOn, oilR, chipR);
+                sw.WriteLine("PartsListed : {0}, PartsInGoals {1}", GlobalData.Get().missiondata.Parts.Length, partCounter);
                 sw.WriteLine(string.Empty);
             }
             counter++;
@@ -507,7 +503,7 @@ public class GameScript : MonoBehaviour
     public virtual void AfterCarLoaded()
     {
         GameScript.sceneInitiated = true;
-        maxCamera cam = (maxCamera) ((Component) Camera.main).GetComponent(typeof(maxCamera));
+        maxCamera cam = Camera.main.GetComponent<maxCamera>();
         // -1 means SaveZoom has stored nothing yet.
         if (cam != null && PlayerPrefs.GetFloat("zoom", -1f) != -1f)
         {
@@ -517,7 +513,7 @@ public class GameScript : MonoBehaviour
 
     public virtual void SaveZoom()
     {
-        PlayerPrefs.SetFloat("zoom", ((maxCamera) ((Component) Camera.main).GetComponent(typeof(maxCamera))).GetDistance());
+        PlayerPrefs.SetFloat("zoom", Camera.main.GetComponent<maxCamera>().GetDistance());
     }
 
     public virtual void SetRandomCondition(float c)
@@ -755,7 +751,7 @@ public class GetInventoryItem : MonoBehaviour
         // Only the texture lookup acts here; asText has no effect in Awake.
         if (this.asTex)
         {
-            ((UITexture) ((Component) this).GetComponent(typeof(UITexture))).mainTexture = Inventory.Get().GetItemTex(this.id);
+            GetComponent<UITexture>().mainTexture = Inventory.Get().GetItemTex(this.id);
         }
     }
 }
