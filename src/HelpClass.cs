@@ -6,9 +6,6 @@ public class HelpClass : MonoBehaviour {
 	[NonSerialized]
 	public static Vector3 perlinrandom;
 
-	public HelpClass() {
-	}
-
 	/// <summary>
 	/// Returns the inverse of the product of all ancestor local scales, so multiplying a child's
 	/// scale by it cancels the parents' scaling. Example: parents scaled 2 and 4 on x give 1/8. A
@@ -44,8 +41,7 @@ public class HelpClass : MonoBehaviour {
 
 	public static GameObject FindInChildren(GameObject obj, string name) {
 		Component[] transforms = obj.GetComponentsInChildren(typeof(Transform));
-		int i = 0;
-		for (i = 0; i < transforms.Length; i++) {
+		for (int i = 0; i < transforms.Length; i++) {
 			Transform current = (Transform)transforms[i];
 			if (current.gameObject.name == name) {
 				return current.gameObject;
@@ -60,13 +56,10 @@ public class HelpClass : MonoBehaviour {
 	/// speed moves through the noise faster.
 	/// </summary>
 	public static Vector3 Noise(float speed) {
-		float num = Mathf.PerlinNoise(HelpClass.perlinrandom.x, UnityEngine.Time.time * speed);
-		float num2 = Mathf.Lerp(-1.0f, 1.0f, num);
-		float num3 = Mathf.PerlinNoise(HelpClass.perlinrandom.y, UnityEngine.Time.time * speed);
-		float num4 = Mathf.Lerp(-1.0f, 1.0f, num3);
-		float num5 = Mathf.PerlinNoise(HelpClass.perlinrandom.z, UnityEngine.Time.time * speed);
-		float num6 = Mathf.Lerp(-1.0f, 1.0f, num5);
-		return new Vector3(num2, num4, num6);
+		float x = Mathf.Lerp(-1.0f, 1.0f, Mathf.PerlinNoise(HelpClass.perlinrandom.x, Time.time * speed));
+		float y = Mathf.Lerp(-1.0f, 1.0f, Mathf.PerlinNoise(HelpClass.perlinrandom.y, Time.time * speed));
+		float z = Mathf.Lerp(-1.0f, 1.0f, Mathf.PerlinNoise(HelpClass.perlinrandom.z, Time.time * speed));
+		return new Vector3(x, y, z);
 	}
 
 	/// <summary>
@@ -74,19 +67,19 @@ public class HelpClass : MonoBehaviour {
 	/// </summary>
 	public static bool IsMouseInWindow() {
 		bool result = true;
-		if (UnityEngine.Input.mousePosition.x > UnityEngine.Screen.width) {
+		if (Input.mousePosition.x > Screen.width) {
 			result = false;
 		}
 
-		if (UnityEngine.Input.mousePosition.y > UnityEngine.Screen.height) {
+		if (Input.mousePosition.y > Screen.height) {
 			result = false;
 		}
 
-		if (UnityEngine.Input.mousePosition.x < 0) {
+		if (Input.mousePosition.x < 0) {
 			result = false;
 		}
 
-		if (UnityEngine.Input.mousePosition.y < 0) {
+		if (Input.mousePosition.y < 0) {
 			result = false;
 		}
 
@@ -94,7 +87,7 @@ public class HelpClass : MonoBehaviour {
 	}
 
 	public static Rect ScrRect(float x, float y, float wd, float ht) {
-		return new Rect(x * UnityEngine.Screen.width, y * UnityEngine.Screen.height, wd * UnityEngine.Screen.width, ht * UnityEngine.Screen.height);
+		return new Rect(x * Screen.width, y * Screen.height, wd * Screen.width, ht * Screen.height);
 	}
 
 	/// <summary>
@@ -102,7 +95,7 @@ public class HelpClass : MonoBehaviour {
 	/// yratio must be convertible to a float.
 	/// </summary>
 	public static Rect ScrRect(float x, float y, float size, float xratio, object yratio) {
-		return new Rect(x * UnityEngine.Screen.width, y * UnityEngine.Screen.height, (size * UnityEngine.Screen.width) * xratio, (size * UnityEngine.Screen.width) * Convert.ToSingle(yratio));
+		return new Rect(x * Screen.width, y * Screen.height, (size * Screen.width) * xratio, (size * Screen.width) * Convert.ToSingle(yratio));
 	}
 
 	/// <summary>
@@ -110,7 +103,7 @@ public class HelpClass : MonoBehaviour {
 	/// each.
 	/// </summary>
 	public static Rect ScrRectCenter(float x, float y, float size, float xratio, object yratio) {
-		return new Rect((x * UnityEngine.Screen.width) - (((size * UnityEngine.Screen.width) * xratio) * 0.5f), (y * UnityEngine.Screen.height) - (((size * UnityEngine.Screen.width) * Convert.ToSingle(yratio)) * 0.5f), (size * UnityEngine.Screen.width) * xratio, (size * UnityEngine.Screen.width) * Convert.ToSingle(yratio));
+		return new Rect((x * Screen.width) - (((size * Screen.width) * xratio) * 0.5f), (y * Screen.height) - (((size * Screen.width) * Convert.ToSingle(yratio)) * 0.5f), (size * Screen.width) * xratio, (size * Screen.width) * Convert.ToSingle(yratio));
 	}
 
 	/// <summary>
@@ -118,11 +111,11 @@ public class HelpClass : MonoBehaviour {
 	/// the offset on y also uses screen width.
 	/// </summary>
 	public static Vector2 ScrPos(float x, float y, float size) {
-		return new Vector2(((x * UnityEngine.Screen.width) + ((size * UnityEngine.Screen.width) * 0.5f)), ((y * UnityEngine.Screen.height) + ((size * UnityEngine.Screen.width) * 0.5f)));
+		return new Vector2(((x * Screen.width) + ((size * Screen.width) * 0.5f)), ((y * Screen.height) + ((size * Screen.width) * 0.5f)));
 	}
 
 	public static Rect ScrRect(float x, float y, float size) {
-		return new Rect(x * UnityEngine.Screen.width, y * UnityEngine.Screen.height, size * UnityEngine.Screen.width, size * UnityEngine.Screen.width);
+		return new Rect(x * Screen.width, y * Screen.height, size * Screen.width, size * Screen.width);
 	}
 
 	/// <summary>
@@ -149,13 +142,13 @@ public class HelpClass : MonoBehaviour {
 	/// Heading on the horizontal plane: 0 degrees points along +z, 90 along +x.
 	/// </summary>
 	public static Vector3 DegreeToVector(float degree) {
-		float num = 0.017453292f * degree;
-		return new Vector3(Mathf.Sin(num), 0.0f, Mathf.Cos(num));
+		float radians = Mathf.Deg2Rad * degree;
+		return new Vector3(Mathf.Sin(radians), 0.0f, Mathf.Cos(radians));
 	}
 
 	public static Vector3 DegreeToVectorZ(float degree) {
-		float num = 0.017453292f * degree;
-		return new Vector3(0.0f, Mathf.Sin(num), Mathf.Cos(num));
+		float radians = Mathf.Deg2Rad * degree;
+		return new Vector3(0.0f, Mathf.Sin(radians), Mathf.Cos(radians));
 	}
 
 	/// <summary>
@@ -230,16 +223,16 @@ public class HelpClass : MonoBehaviour {
 	/// gives 20.
 	/// </summary>
 	public static float calculateDifferenceBetweenAngles(float firstAngle, float secondAngle) {
-		float num = secondAngle - firstAngle;
-		while (num < -180) {
-			num += 360;
+		float difference = secondAngle - firstAngle;
+		while (difference < -180) {
+			difference += 360;
 		}
 
-		while (num > 180) {
-			num -= 360;
+		while (difference > 180) {
+			difference -= 360;
 		}
 
-		return num;
+		return difference;
 	}
 
 	/// <summary>
@@ -315,28 +308,24 @@ public class HelpClass : MonoBehaviour {
 			speed = -speed;
 		}
 
-		float num = default(float);
-		num = from + speed * UnityEngine.Time.deltaTime;
+		float next = from + speed * Time.deltaTime;
 		if (Mathf.Sign(speed) == 1) {
-			if (num > to) {
-				num = to;
+			if (next > to) {
+				next = to;
 			}
 		}
 
 		if (Mathf.Sign(speed) == -1) {
-			if (num < to) {
-				num = to;
+			if (next < to) {
+				next = to;
 			}
 		}
 
-		return num;
+		return next;
 	}
 
 	public static bool InRange(float liczba1, float liczba2, float zasieg) {
 		// True when the two values are no more than zasieg apart, boundary included.
-		return (Mathf.Abs(liczba1 - liczba2) > zasieg ? 0 : 1) != 0;
-	}
-
-	public virtual void Main() {
+		return !(Mathf.Abs(liczba1 - liczba2) > zasieg);
 	}
 }

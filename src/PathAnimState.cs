@@ -7,7 +7,4 @@ public class PathAnimState : MonoBehaviour {
 	/// Set by other scripts to flag that a path animation is running.
 	/// </summary>
 	public bool playing;
-
-	public virtual void Main() {
-	}
 }

@@ -17,7 +17,4 @@ public class WrapperJS : MonoBehaviour {
 		Camera.main.GetComponent("mouseLook").GetType().GetMethod("ResetRot").Invoke(Camera.main.GetComponent("mouseLook"), new object[0]);
 		((Behaviour)Camera.main.GetComponent("mouseLook")).enabled = true;
 	}
-
-	public virtual void Main() {
-	}
 }

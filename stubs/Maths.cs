@@ -292,6 +292,7 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public const float PI = 3.14159274f;
+		public const float Deg2Rad = PI / 180f;
 
 		public static float Clamp(float value, float min, float max)
 		{
