@@ -64,9 +64,9 @@ public class fixedCamera : MonoBehaviour
 		return Mathf.Clamp (angle, min, max);
 	}
 	
-	public void Zoom(bool @bool)
+	public void Zoom(bool zoomIn)
 	{
-		if (@bool)
+		if (zoomIn)
 			targetFOV = 40;
 		else
 			targetFOV = orgFOV;

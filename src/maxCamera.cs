@@ -57,9 +57,9 @@ public class maxCamera: MonoBehaviour
     	desiredDistance = zoom;
     }
 	
-    public void Zoom(bool boo)
+    public void Zoom(bool zoomIn)
 	{
-		if (boo)
+		if (zoomIn)
 			targetFOV = 40;
 		else
 			targetFOV = orgFOV;

@@ -23,14 +23,12 @@ public class mouseLook : MonoBehaviour
 	{  
 		if(Input.GetAxis("Vertical") != 0)
 		{
-			float config1 = Input.GetAxis("Vertical");
 			// The step is the raw axis value per frame, up to 1 unit, with no time scaling.
-			transform.localPosition += cameraReference.transform.localRotation * new Vector3(0, 0, config1);
+			transform.localPosition += cameraReference.transform.localRotation * new Vector3(0, 0, Input.GetAxis("Vertical"));
 		}
 		if(Input.GetAxis("Horizontal") != 0)
 		{
-			float config2 = Input.GetAxis("Horizontal");
-			transform.localPosition += cameraReference.transform.localRotation * new Vector3(config2, 0, 0);
+			transform.localPosition += cameraReference.transform.localRotation * new Vector3(Input.GetAxis("Horizontal"), 0, 0);
 		}
 		if(Axis == Axes.MouseXandY)
 		{
